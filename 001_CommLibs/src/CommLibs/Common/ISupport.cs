@@ -1,0 +1,10 @@
+namespace CommLibs.Common
+{
+    /// <summary>
+    /// Reports whether the feature is available on this machine.
+    /// </summary>
+    public interface ISupport
+    {
+        bool IsSupport();
+    }
+}

@@ -1,0 +1,70 @@
+using Microsoft.Win32;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Ports;
+using System.Security.Cryptography;
+using System.ServiceProcess;
+using System.Text;
+using System.Windows;
+using System.Windows.Threading;
+using CommLibs.Common;
+using System.Windows.Forms;
+namespace CommLibs.Common
+{
+	public sealed class MainExe : ILaunch, ISupport
+	{
+		private const string COMM_MAIN_EXE = "\\CommMain.exe";
+		private string filePath;
+		public string FilePath
+		{
+			get
+			{
+				return this.filePath;
+			}
+			private set
+			{
+				this.filePath = value;
+			}
+		}
+		public bool IsSupport()
+		{
+			bool result = false;
+			StringBuilder modulePath = new StringBuilder(1024);
+			bool flag = !DllInvoke.GetModulePath(modulePath);
+			bool result2;
+			if (flag)
+			{
+				result2 = result;
+			}
+			else
+			{
+				// FilePath is kept even when the file is missing, so Launch can still try this
+				// path.
+				this.FilePath = modulePath.ToString() + "\\CommMain.exe";
+				flag = !File.Exists(this.FilePath);
+				if (!flag)
+				{
+					result = true;
+				}
+				result2 = result;
+			}
+			return result2;
+		}
+		public bool Launch()
+		{
+			bool result = false;
+			try
+			{
+				// FilePath stays null until IsSupport gets a module path; any exception from
+				// starting yields false.
+				Process process = Process.Start(this.FilePath);
+				result = true;
+			}
+			catch (Exception)
+			{
+			}
+			return result;
+		}
+	}
+}
