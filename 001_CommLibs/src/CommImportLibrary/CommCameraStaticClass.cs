@@ -258,9 +258,10 @@ namespace CommImportLibrary
             String systemPath = Environment.GetEnvironmentVariable("USERPROFILE");
             // Matches snapshot*.jpg anywhere under Pictures, including subfolders.
             String[] files = Directory.GetFiles(systemPath + "\\Pictures", "snapshot*.jpg", SearchOption.AllDirectories);
+            // GetFiles returns the names in no set order, and the scan needs them ascending.
+            Array.Sort(files);
             String searchStr = "snapshot";
             // Finds the first gap in a run starting at 0001: files 0001, 0002 and 0004 give 0003.
-            // The scan assumes the names arrive in ascending order.
             Int32 num = 1;
             foreach (String sfile in files)
             {

@@ -377,6 +377,8 @@ namespace CommLibs.Camera
                 // "snapshot" in each path are parsed as the number, so a shorter or non-numeric
                 // suffix throws.
                 string[] files = Directory.GetFiles(userProfilePath + "\\Pictures", "snapshot*.jpg", SearchOption.AllDirectories);
+                // GetFiles returns the names in no set order, and the scan needs them ascending.
+                Array.Sort(files);
                 string keyword = "snapshot";
                 int num = 1;
 
@@ -385,8 +387,7 @@ namespace CommLibs.Camera
                     int index = fullPath.LastIndexOf(keyword);
                     string filename = fullPath.Substring(index + keyword.Length, 4);
                     // Counts up while the names match 1, 2, 3… and stops at the first mismatch.
-                    // With snapshot0001 and snapshot0002 listed in that order, the next file is
-                    // 0003. The result depends on the order GetFiles returns.
+                    // With snapshot0001 and snapshot0002 there, the next file is 0003.
                     if (num == int.Parse(filename)) num++; else break;
                 }
 
