@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -43,6 +44,22 @@ namespace CommLibs.Tests
         {
             for (int i = 0; i < 100 && (!File.Exists(ScLog) || File.ReadAllLines(ScLog).Length < count); i++) Thread.Sleep(50);
             return File.Exists(ScLog) ? File.ReadAllLines(ScLog) : new string[0];
+        }
+
+        /// <summary>Writes a runnable shell script into the folder; returns its path joined the Windows way.</summary>
+        public string Program(string name, string body)
+        {
+            File.WriteAllText(Path.Combine(Folder, name), "#!/bin/sh\n" + body + "\n");
+            Process.Start("chmod", "+x " + Path.Combine(Folder, name)).WaitForExit();
+            return Folder + "\\" + name;
+        }
+
+        /// <summary>The text of a file in the folder that a started program writes, waiting a while for it.</summary>
+        public string Output(string name)
+        {
+            string path = Path.Combine(Folder, name);
+            for (int i = 0; i < 100 && (!File.Exists(path) || new FileInfo(path).Length == 0); i++) Thread.Sleep(50);
+            return File.Exists(path) ? File.ReadAllText(path).Trim() : null;
         }
 
         /// <summary>The file that the code names "\snapshot.bmp" (its TEMP is empty under Mono), as System.Drawing wrote it.</summary>
