@@ -111,7 +111,6 @@ namespace CommLibs.Tests
             {
                 Assert.True(Open());
                 Assert.True(cam.StartCamera(184, 128, 320, 240));
-                Environment.SetEnvironmentVariable("USERPROFILE", state.Folder);
                 Directory.CreateDirectory(Path.Combine(state.Folder, "Pictures"));
                 foreach (string number in new[] { "0002", "0001", "0004" })
                     File.WriteAllText(Path.Combine(state.Folder, "Pictures", "snapshot" + number + ".jpg"), "");

@@ -34,7 +34,6 @@ namespace CommLibs.Tests
             using (StubState state = new StubState())
             {
                 File.AppendAllText(state.StatePath, "ModulePath=" + state.Folder + "\n");
-                System.Environment.SetEnvironmentVariable("ProgramFiles(x86)", state.Folder);
                 Skype skype = new Skype();
                 Assert.False(skype.Launch());
                 Directory.CreateDirectory(Path.Combine(state.Folder, "Skype", "Phone"));

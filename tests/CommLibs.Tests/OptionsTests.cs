@@ -51,7 +51,6 @@ namespace CommLibs.Tests
                 Assert.Equal(new[] { "2", "2" }, new[] { state["FnKeyState"], fnKey.CurrentState.ToString() });
                 Assert.False(fnKey.SetSkype());
 
-                Environment.SetEnvironmentVariable("ProgramFiles(x86)", state.Folder);
                 Directory.CreateDirectory(Path.Combine(state.Folder, "Skype", "Phone"));
                 File.WriteAllText(Path.Combine(state.Folder, "Skype", "Phone", "skype.exe"), "");
                 Assert.True(fnKey.SetSkype());

@@ -50,7 +50,6 @@ namespace CommLibs.Tests
             using (StubState state = new StubState(Camera))
             {
                 OpenCamera(320, 240);
-                Environment.SetEnvironmentVariable("USERPROFILE", state.Folder);
                 Directory.CreateDirectory(Path.Combine(state.Folder, "Pictures"));
                 Assert.Equal("0001", CommCameraStaticClass.SaveSnapshotMyPicture(320 * 240 * 4 + 100));
 

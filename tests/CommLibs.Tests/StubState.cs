@@ -12,8 +12,8 @@ namespace CommLibs.Tests
 {
     /// <summary>
     /// A test's state of the stand-ins (stubs/): a fresh folder that holds the state file and the
-    /// sc.exe log and is the working folder, with the stand-ins' sc.exe on PATH. The camera is
-    /// closed again at the end.
+    /// sc.exe log and is the working folder and the user's profile and program folders, with the
+    /// stand-ins' sc.exe on PATH. The camera is closed again at the end.
     /// </summary>
     public sealed class StubState : IDisposable
     {
@@ -29,6 +29,8 @@ namespace CommLibs.Tests
             File.WriteAllLines(StatePath, lines);
             Environment.SetEnvironmentVariable("COMMUTIL_STUB_STATE", StatePath);
             Environment.SetEnvironmentVariable("COMMUTIL_STUB_SCLOG", ScLog);
+            Environment.SetEnvironmentVariable("USERPROFILE", Folder);
+            Environment.SetEnvironmentVariable("ProgramFiles(x86)", Folder);
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             string path = Environment.GetEnvironmentVariable("PATH");
             if (!path.StartsWith(bin)) Environment.SetEnvironmentVariable("PATH", bin + Path.PathSeparator + path);
