@@ -30,18 +30,13 @@ namespace SnapshotExample
                 cam.StopCamera();
                 return 1;
             }
-            try
-            {
-                cam.SaveTempSnapshot((int)(width * height * 4 + 100));
-            }
-            catch (ArgumentException)
+            bool framed = cam.GetCurrentBuffer(false);
+            if (framed) cam.SaveTempSnapshot((int)(width * height * 4 + 100));
+            cam.StopCamera();
+            if (!framed)
             {
                 Console.Error.WriteLine("The camera gave no picture.");
                 return 1;
-            }
-            finally
-            {
-                cam.StopCamera();
             }
             Console.WriteLine("snapshot.bmp (" + width + " X " + height + ") written as "
                 + Environment.GetEnvironmentVariable("TEMP", EnvironmentVariableTarget.User) + "\\snapshot.bmp in " + Environment.CurrentDirectory);

@@ -40,6 +40,18 @@ namespace CommLibs.Tests
         }
 
         [Fact]
+        public void SavingWithoutAFrameSavesNothing()
+        {
+            using (StubState state = new StubState(Camera))
+            {
+                Directory.CreateDirectory(Path.Combine(state.Folder, "Pictures"));
+                cam.SaveTempSnapshot(640 * 480 * 4 + 100);
+                Assert.False(state.SnapshotSaved);
+                Assert.Equal("", cam.SaveMyPicture(640 * 480 * 4 + 100));
+            }
+        }
+
+        [Fact]
         public void StartCameraFailsWhileTheCameraIsInUse()
         {
             using (StubState state = new StubState(Camera, "CameraInUse=1"))

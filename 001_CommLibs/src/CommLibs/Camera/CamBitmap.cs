@@ -345,8 +345,8 @@ namespace CommLibs.Camera
 
         /// <summary>
         /// The datesiza bytes must hold a complete encoded image that Bitmap can decode. If
-        /// GetCurrentBuffer returns nonzero, the stream stays empty and the Bitmap constructor
-        /// throws.
+        /// GetCurrentBuffer returns nonzero, there is no image and null is returned, so the callers
+        /// save nothing.
         /// </summary>
         private Bitmap CreateBitmap(int datesiza)
         {
@@ -361,6 +361,11 @@ namespace CommLibs.Camera
 
                 memStream.Write(byteImage, 0, datesiza);
                 memStream.Seek(0, SeekOrigin.Begin);
+            }
+            else
+            {
+                Marshal.FreeHGlobal(unmanagedPointer);
+                return null;
             }
 
             return new Bitmap(memStream);
