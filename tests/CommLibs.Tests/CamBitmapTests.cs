@@ -44,7 +44,6 @@ namespace CommLibs.Tests
         {
             using (StubState state = new StubState(Camera))
             {
-                Directory.CreateDirectory(Path.Combine(state.Folder, "Pictures"));
                 cam.SaveTempSnapshot(640 * 480 * 4 + 100);
                 Assert.False(state.SnapshotSaved);
                 Assert.Equal("", cam.SaveMyPicture(640 * 480 * 4 + 100));
@@ -123,11 +122,10 @@ namespace CommLibs.Tests
             {
                 Assert.True(Open());
                 Assert.True(cam.StartCamera(184, 128, 320, 240));
-                Directory.CreateDirectory(Path.Combine(state.Folder, "Pictures"));
                 foreach (string number in new[] { "0002", "0001", "0004" })
-                    File.WriteAllText(Path.Combine(state.Folder, "Pictures", "snapshot" + number + ".jpg"), "");
+                    File.WriteAllText(Path.Combine(state.Profile, "Pictures", "snapshot" + number + ".jpg"), "");
                 Assert.Equal("0003", cam.SaveMyPicture(320 * 240 * 4 + 100));
-                using (Bitmap picture = new Bitmap(state.Folder + "\\Pictures\\snapshot0003.jpg"))
+                using (Bitmap picture = new Bitmap(state.Profile + "\\Pictures\\snapshot0003.jpg"))
                 {
                     Assert.Equal(new Size(320, 240), picture.Size);
                 }

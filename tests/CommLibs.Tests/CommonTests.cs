@@ -35,11 +35,11 @@ namespace CommLibs.Tests
             using (StubState state = new StubState())
             {
                 string wav = Path.Combine(state.Folder, "ding.wav");
-                WriteWav(wav, 300);
+                WriteWav(wav, 1000);
                 SoundPlayer player = new SoundPlayer(wav);
                 player.Play();
                 Assert.True(player.CurrentStatus);
-                Thread.Sleep(400);
+                Thread.Sleep(1200);
                 Assert.True(player.StoppedStatus);
                 player.Play();
                 Assert.True(player.CurrentStatus);

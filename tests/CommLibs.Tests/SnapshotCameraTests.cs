@@ -50,13 +50,12 @@ namespace CommLibs.Tests
             using (StubState state = new StubState(Camera))
             {
                 OpenCamera(320, 240);
-                Directory.CreateDirectory(Path.Combine(state.Folder, "Pictures"));
                 Assert.Equal("0001", CommCameraStaticClass.SaveSnapshotMyPicture(320 * 240 * 4 + 100));
 
                 foreach (string number in new[] { "0004", "0001", "0002" })
-                    File.WriteAllText(Path.Combine(state.Folder, "Pictures", "snapshot" + number + ".jpg"), "");
+                    File.WriteAllText(Path.Combine(state.Profile, "Pictures", "snapshot" + number + ".jpg"), "");
                 Assert.Equal("0003", CommCameraStaticClass.SaveSnapshotMyPicture(320 * 240 * 4 + 100));
-                using (Bitmap picture = new Bitmap(state.Folder + "\\Pictures\\snapshot0003.jpg"))
+                using (Bitmap picture = new Bitmap(state.Profile + "\\Pictures\\snapshot0003.jpg"))
                 {
                     Assert.Equal(new Size(320, 240), picture.Size);
                 }

@@ -12,8 +12,8 @@ namespace CommLibs.Tests
 {
     /// <summary>
     /// A test's state of the stand-ins (stubs/): a fresh folder that holds the state file and the
-    /// sc.exe log and is the working folder and the user's profile and program folders, with the
-    /// stand-ins' sc.exe on PATH. The camera is closed again at the end.
+    /// sc.exe log, the user's profile with its Pictures, and is the working and program folder, with the
+    /// stand-ins' sc.exe on PATH. The camera is closed and the folder deleted at the end.
     /// </summary>
     public sealed class StubState : IDisposable
     {
@@ -21,15 +21,16 @@ namespace CommLibs.Tests
 
         public string Folder { get; } = Path.Combine(Path.GetTempPath(), "commutil-" + Guid.NewGuid().ToString("N"));
         public string StatePath => Path.Combine(Folder, "state.txt");
+        public string Profile => Path.Combine(Folder, "profile");
         private string ScLog => Path.Combine(Folder, "sc.log");
 
         public StubState(params string[] lines)
         {
-            Directory.CreateDirectory(Folder);
+            Directory.CreateDirectory(Path.Combine(Profile, "Pictures"));
             File.WriteAllLines(StatePath, lines);
             Environment.SetEnvironmentVariable("COMMUTIL_STUB_STATE", StatePath);
             Environment.SetEnvironmentVariable("COMMUTIL_STUB_SCLOG", ScLog);
-            Environment.SetEnvironmentVariable("USERPROFILE", Folder);
+            Environment.SetEnvironmentVariable("USERPROFILE", Profile);
             Environment.SetEnvironmentVariable("ProgramFiles(x86)", Folder);
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             string path = Environment.GetEnvironmentVariable("PATH");
@@ -71,6 +72,7 @@ namespace CommLibs.Tests
         {
             CommImportLibrary.CommDllClass.CloseInterfaces();
             Environment.CurrentDirectory = previousFolder;
+            Directory.Delete(Folder, true);
         }
     }
 }
