@@ -29,7 +29,7 @@ namespace CommLibs.Tests
         }
 
         [Fact]
-        public void SkypeStartsTheFnKeyToolFromTheSetupPackageOrExe()
+        public void SkypeStartsTheFnKeyToolWhenSkypeIsInstalled()
         {
             using (StubState state = new StubState())
             {
