@@ -4,8 +4,9 @@
  * State keys (COMMUTIL_STUB_STATE): a getter and its setter share one key, what a Set writes the
  * next Get reads; a missing key makes the Get fail.
  *   AutoBeamFormingState AutoCamMuteState CamModeState FarBeamAtomic FnKeyState
- *   KeyNoiseSupAtomic MicEqhpState MicEqspkrState MicRegEqhpState MicRegEqspkrState
- *   TabletBeamForm TrayIconState TrayNotifyState                       (read and written)
+ *   KeyNoiseSupAtomic MicRegEqhpState MicRegEqspkrState TabletBeamForm TrayIconState
+ *   TrayNotifyState                                                    (read and written)
+ *   MicEqhpState MicEqspkrState                                        (written only)
  *   CamHeight CamMuteState CamWidth HotkeySupport LowMicState LowMicWorkState MachineType
  *   NuanceState VoiceRecState VoipModeState                            (read only)
  *   IsAudioCplKeyFile IsAutoBeamRunning IsBeamSupport IsCamMuteSupport IsCamera IsCmdSupport

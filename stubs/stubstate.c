@@ -9,6 +9,7 @@
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
+#include <sys/stat.h>
 #include <sys/wait.h>
 #include <unistd.h>
 
@@ -147,6 +148,7 @@ int run_program(const char *file, const char *dir, const char *args, int wait, l
 {
     char path[4096], wdir[4096], words[4096], *argv[64], *p = words;
     int argc = 0, status = 0;
+    struct stat st;
     pid_t pid;
     win_path(file ? file : "", path, sizeof path);
     win_path(dir ? dir : "", wdir, sizeof wdir);
@@ -166,6 +168,7 @@ int run_program(const char *file, const char *dir, const char *args, int wait, l
     }
     argv[argc] = NULL;
     if (access(path, X_OK) != 0) return 0;
+    if (wdir[0] != '\0' && (stat(wdir, &st) != 0 || !S_ISDIR(st.st_mode))) return 0;
     pid = fork();
     if (pid < 0) return 0;
     if (pid == 0) {

@@ -22,7 +22,7 @@ void win_path(const char *in, char *out, size_t outsz);
 /* Reads [section] key from an ini file (names compared case-insensitively); 0 when missing. */
 int ini_read(const char *file, const char *section, const char *key, char *out, size_t outsz);
 /* Starts file in dir with args split on blanks (double quotes group); waits when wait is set and
- * stores the exit code. 0 when the program cannot be started. */
+ * stores the exit code. 0 when the program cannot be started or dir is not a folder. */
 int run_program(const char *file, const char *dir, const char *args, int wait, long long *exitcode);
 
 #endif

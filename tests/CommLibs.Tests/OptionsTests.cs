@@ -117,10 +117,10 @@ namespace CommLibs.Tests
                 File.AppendAllText(state.StatePath, "InstPath=" + state.Folder + "\n");
                 Assert.Equal("", new NlsData()["Title"]);
 
-                File.WriteAllText(Path.Combine(state.Folder, "CommUtil.ini"), "[ENGLISH]\nTitle=Communications Utility\n");
+                File.WriteAllText(Path.Combine(state.Folder, "CommUtil.ini"), "[ENGLISH]\nTitle=Sample title\n");
                 NlsData nls = new NlsData();
-                Assert.Equal("Communications Utility", nls["Title"]);
-                Assert.Equal("Communications Utility", nls["Missing"]);
+                Assert.Equal("Sample title", nls["Title"]);
+                Assert.Equal("Sample title", nls["Missing"]);
             }
         }
     }
