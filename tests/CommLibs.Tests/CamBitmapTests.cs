@@ -122,7 +122,7 @@ namespace CommLibs.Tests
             {
                 Assert.True(Open());
                 Assert.True(cam.StartCamera(184, 128, 320, 240));
-                foreach (string number in new[] { "0002", "0001", "0004" })
+                foreach (string number in new[] { "0002", " copy", "0001", "0004" })
                     File.WriteAllText(Path.Combine(state.Profile, "Pictures", "snapshot" + number + ".jpg"), "");
                 Assert.Equal("0003", cam.SaveMyPicture(320 * 240 * 4 + 100));
                 using (Bitmap picture = new Bitmap(state.Profile + "\\Pictures\\snapshot0003.jpg"))

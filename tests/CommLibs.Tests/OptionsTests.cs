@@ -110,7 +110,7 @@ namespace CommLibs.Tests
         }
 
         [Fact]
-        public void NlsDataReadsCommUtilIniAndKeepsTheLastValue()
+        public void NlsDataReadsCommUtilIniAndNothingForAMissingKey()
         {
             using (StubState state = new StubState("IniKeyString=ENGLISH"))
             {
@@ -120,7 +120,7 @@ namespace CommLibs.Tests
                 File.WriteAllText(Path.Combine(state.Folder, "CommUtil.ini"), "[ENGLISH]\nTitle=Sample title\n");
                 NlsData nls = new NlsData();
                 Assert.Equal("Sample title", nls["Title"]);
-                Assert.Equal("Sample title", nls["Missing"]);
+                Assert.Equal("", nls["Missing"]);
             }
         }
     }

@@ -52,7 +52,7 @@ namespace CommLibs.Tests
                 OpenCamera(320, 240);
                 Assert.Equal("0001", CommCameraStaticClass.SaveSnapshotMyPicture(320 * 240 * 4 + 100));
 
-                foreach (string number in new[] { "0004", "0001", "0002" })
+                foreach (string number in new[] { "0004", "0001", " copy", "0002" })
                     File.WriteAllText(Path.Combine(state.Profile, "Pictures", "snapshot" + number + ".jpg"), "");
                 Assert.Equal("0003", CommCameraStaticClass.SaveSnapshotMyPicture(320 * 240 * 4 + 100));
                 using (Bitmap picture = new Bitmap(state.Profile + "\\Pictures\\snapshot0003.jpg"))

@@ -10,7 +10,7 @@ namespace CommImportLibrary
 {
     /// <summary>
     /// Runs the audio command tool and control panel using paths read from HKLM. Public methods
-    /// return 255 when a path is missing or the launch throws.
+    /// return 255 when a path is missing or the launch fails or throws.
     /// </summary>
     public class AudioController
     {
@@ -144,9 +144,9 @@ namespace CommImportLibrary
 
                 // CMDユーティリティを隠し起動し、結果確認を行う
                 long retcode = 0;
-                // Waits for the tool to exit. The call's Boolean result is not checked; only the
+                // Waits for the tool to exit. A tool that does not start gives 255; otherwise the
                 // exit code is returned, narrowed from long to int.
-                CommDllClass.HideExecute(cmdutil, path, arg, ref retcode, true);
+                if (!CommDllClass.HideExecute(cmdutil, path, arg, ref retcode, true)) return 255;
                 return (int)retcode;
             }
             catch (Exception)
@@ -179,9 +179,9 @@ namespace CommImportLibrary
                 long retcode = 0;
                 string path = cmdutil;
                 path = cmdutil.Remove(cmdutil.LastIndexOf("\\"));
-                CommDllClass.HideExecute(cmdutil, path, args, ref retcode, true);
-                // Returns 1 whatever the tool's exit code or the call's Boolean result; only an
-                // exception gives 255.
+                // Returns 1 whatever the tool's exit code; a tool that does not start, or an
+                // exception, gives 255.
+                if (!CommDllClass.HideExecute(cmdutil, path, args, ref retcode, true)) return 255;
                 return 1;
             }
             catch (Exception)
@@ -211,7 +211,7 @@ namespace CommImportLibrary
                 long retcode = 0;
                 string path = cmdutil;
                 path = cmdutil.Remove(cmdutil.LastIndexOf("\\"));
-                CommDllClass.HideExecute(cmdutil, path, args, ref retcode, true);
+                if (!CommDllClass.HideExecute(cmdutil, path, args, ref retcode, true)) return 255;
                 return 1;
             }
             catch (Exception)
@@ -234,9 +234,9 @@ namespace CommImportLibrary
         {
             try
             {
-                // Does not wait for the control panel. The Boolean result is ignored, so only an
-                // exception gives 255.
-                CommDllClass.Execute(exefile, directory, argument);
+                // Does not wait for the control panel. A panel that does not start, or an
+                // exception, gives 255.
+                if (!CommDllClass.Execute(exefile, directory, argument)) return 255;
                 return 1;
             }
             catch

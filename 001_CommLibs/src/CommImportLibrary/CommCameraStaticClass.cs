@@ -185,8 +185,10 @@ namespace CommImportLibrary
         /// <param name="snapShotSizeComb">摄像头拍照大小表的变量</param>
         public static void TakeSnapShot(ComboBox snapShotSizeComb)
         {
-            // Needs a selected item. With SelectedIndex at -1, comItem is null.
+            // Needs a selected item. With SelectedIndex at -1, comItem is null and nothing is
+            // saved.
             CommComboBoxItemClass comItem = (CommComboBoxItemClass)snapShotSizeComb.SelectedItem;
+            if (comItem == null) return;
             // The buffer is 4 bytes per pixel plus 100 extra bytes. For example, 1280x720 gives
             // 921600 * 4 + 100 = 3686500.
             Int32 datesize = comItem.Width * comItem.Height * 4 + 100;
@@ -227,6 +229,7 @@ namespace CommImportLibrary
             String systemTempPath = Environment.GetEnvironmentVariable("TEMP", EnvironmentVariableTarget.User);
             // Overwrites any earlier snapshot.bmp at that path.
             bits.Save(systemTempPath + "\\snapshot.bmp");
+            bits.Dispose();
         }
 
         /// <summary>
@@ -258,22 +261,25 @@ namespace CommImportLibrary
             String systemPath = Environment.GetEnvironmentVariable("USERPROFILE");
             // Matches snapshot*.jpg anywhere under Pictures, including subfolders.
             String[] files = Directory.GetFiles(systemPath + "\\Pictures", "snapshot*.jpg", SearchOption.AllDirectories);
-            // GetFiles returns the names in no set order, and the scan needs them ascending.
-            Array.Sort(files);
+            // GetFiles returns the names in no set order, and the scan needs them ascending by file
+            // name, whatever folder holds them.
+            Array.Sort(files, (x, y) => String.CompareOrdinal(Path.GetFileName(x), Path.GetFileName(y)));
             String searchStr = "snapshot";
             // Finds the first gap in a run starting at 0001: files 0001, 0002 and 0004 give 0003.
             Int32 num = 1;
             foreach (String sfile in files)
             {
                 Int32 checkStart = sfile.LastIndexOf(searchStr);
-                // Takes the four characters after the last "snapshot" in the full path. Fewer than
-                // four characters there makes Substring throw, and non-digits make Int32.Parse
-                // throw.
+                // Takes the four characters after the last "snapshot" in the full path. A name
+                // without a number there, or with a number already counted, is passed over.
                 String s = sfile.Substring(checkStart + searchStr.Length, 4);
-                if (num != Int32.Parse(s)) break;
+                Int32 fileNum;
+                if (!Int32.TryParse(s, out fileNum) || fileNum < num) continue;
+                if (num != fileNum) break;
                 num++;
             }
-            bits.Save(systemPath + "\\Pictures\\snapshot" + num.ToString("0000") + ".jpg");
+            bits.Save(systemPath + "\\Pictures\\snapshot" + num.ToString("0000") + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+            bits.Dispose();
             // The returned string is the same four-digit number used in the file name.
             return num.ToString("0000");
         }
@@ -470,7 +476,7 @@ namespace CommImportLibrary
                             startInfo.Arguments = @"control EVRITRA.CAMMUTE 131";
                             // Blocks the caller until sc.exe exits. The exit code is not read, so
                             // a rejected control request leaves the controls unchanged.
-                            System.Diagnostics.Process.Start(startInfo).WaitForExit();
+                            using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(startInfo)) process.WaitForExit();
                         }
                         catch (Exception)
                         {
@@ -487,7 +493,7 @@ namespace CommImportLibrary
                         try
                         {
                             startInfo.Arguments = @"control EVRITRA.CAMMUTE 130";
-                            System.Diagnostics.Process.Start(startInfo).WaitForExit();
+                            using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(startInfo)) process.WaitForExit();
                         }
                         catch
                         {
@@ -545,7 +551,7 @@ namespace CommImportLibrary
                         try
                         {
                             startInfo.Arguments = @"control EVRITRA.CAMMUTE 131";
-                            System.Diagnostics.Process.Start(startInfo).WaitForExit();
+                            using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(startInfo)) process.WaitForExit();
                         }
                         catch (Exception)
                         {
@@ -560,7 +566,7 @@ namespace CommImportLibrary
                         try
                         {
                             startInfo.Arguments = @"control EVRITRA.CAMMUTE 130";
-                            System.Diagnostics.Process.Start(startInfo).WaitForExit();
+                            using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(startInfo)) process.WaitForExit();
                         }
                         catch
                         {

@@ -49,7 +49,7 @@ namespace CommLibs.Audio
             }
         }
 
-        [DllImport("winmm.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "mciSendString")]
+        [DllImport("winmm.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "mciSendString")]
         private extern static int mciSendString(string s, StringBuilder t, int i, int j);
 
         private string file;

@@ -74,11 +74,11 @@ namespace CommLibs.Camera
         /// <summary>
         /// INVALID_HANDLE_VALUE gives a pagefile-backed section of CAMERA_DATA_SIZE bytes.
         /// GetCurrentBuffer writes frames into the view at mvp, and CreateBitmapSource reads them
-        /// back through fmh.
+        /// back through fmh. The section is made once and kept when the camera is started again.
         /// </summary>
         public unsafe bool CreateMemory()
         {
-            if (binit)
+            if (binit && fmh == IntPtr.Zero)
             {
                 fmh = DllInvoke.CreateFileMapping(DllInvoke.INVALID_HANDLE_VALUE, IntPtr.Zero, DllInvoke.PAGE_READWRITE, 0, CAMERA_DATA_SIZE, null);
                 mvp = new IntPtr(DllInvoke.MapViewOfFile(fmh, DllInvoke.FILE_MAP_ALL_ACCESS, 0, 0, CAMERA_DATA_SIZE).ToPointer());
@@ -340,6 +340,7 @@ namespace CommLibs.Camera
                 // snapshot.bmp.
                 string tempPath = Environment.GetEnvironmentVariable("TEMP", EnvironmentVariableTarget.User);
                 bitmap.Save(tempPath + "\\snapshot.bmp");
+                bitmap.Dispose();
             }
         }
 
@@ -379,11 +380,12 @@ namespace CommLibs.Camera
             {
                 string userProfilePath = Environment.GetEnvironmentVariable("USERPROFILE");
                 // Searches Pictures and all its subfolders. The four characters after the last
-                // "snapshot" in each path are parsed as the number, so a shorter or non-numeric
-                // suffix throws.
+                // "snapshot" in each path are parsed as the number; a name without a number there
+                // is passed over.
                 string[] files = Directory.GetFiles(userProfilePath + "\\Pictures", "snapshot*.jpg", SearchOption.AllDirectories);
-                // GetFiles returns the names in no set order, and the scan needs them ascending.
-                Array.Sort(files);
+                // GetFiles returns the names in no set order, and the scan needs them ascending by
+                // file name, whatever folder holds them.
+                Array.Sort(files, (x, y) => string.CompareOrdinal(Path.GetFileName(x), Path.GetFileName(y)));
                 string keyword = "snapshot";
                 int num = 1;
 
@@ -391,12 +393,16 @@ namespace CommLibs.Camera
                 {
                     int index = fullPath.LastIndexOf(keyword);
                     string filename = fullPath.Substring(index + keyword.Length, 4);
-                    // Counts up while the names match 1, 2, 3… and stops at the first mismatch.
-                    // With snapshot0001 and snapshot0002 there, the next file is 0003.
-                    if (num == int.Parse(filename)) num++; else break;
+                    // Counts up while the names match 1, 2, 3… and stops at the first mismatch; a
+                    // number already counted is passed over. With snapshot0001 and snapshot0002
+                    // there, the next file is 0003.
+                    int fileNum;
+                    if (!int.TryParse(filename, out fileNum) || fileNum < num) continue;
+                    if (num == fileNum) num++; else break;
                 }
 
-                bitmap.Save(userProfilePath + "\\Pictures\\snapshot" + num.ToString("0000") + ".jpg");
+                bitmap.Save(userProfilePath + "\\Pictures\\snapshot" + num.ToString("0000") + ".jpg", ImageFormat.Jpeg);
+                bitmap.Dispose();
                 return num.ToString("0000");
             }
             else return string.Empty;
@@ -419,21 +425,20 @@ namespace CommLibs.Camera
                     {
                         string ImagePath = dlg.FileName;
 
-                        System.Drawing.Image img;
-                        // FromFile keeps snapshot.bmp open until the image is disposed.
-                        img = System.Drawing.Image.FromFile(fullpath);
-
-                        // The extension of the chosen name decides the format. A name ending in
-                        // neither .jpg, .jpeg nor .bmp is not saved.
-                        if (ImagePath.EndsWith(".jpg", true, null) || ImagePath.EndsWith(".jpeg", true, null))
+                        // FromFile keeps snapshot.bmp open until the image is disposed, whatever
+                        // the name or the save gives.
+                        using (System.Drawing.Image img = System.Drawing.Image.FromFile(fullpath))
                         {
-                            img.Save(dlg.FileName, System.Drawing.Imaging.ImageFormat.Jpeg);
-                            img.Dispose();
-                        }
-                        else if (ImagePath.EndsWith(".bmp", true, null))
-                        {
-                            img.Save(dlg.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
-                            img.Dispose();
+                            // The extension of the chosen name decides the format. A name ending in
+                            // neither .jpg, .jpeg nor .bmp is not saved.
+                            if (ImagePath.EndsWith(".jpg", true, null) || ImagePath.EndsWith(".jpeg", true, null))
+                            {
+                                img.Save(dlg.FileName, System.Drawing.Imaging.ImageFormat.Jpeg);
+                            }
+                            else if (ImagePath.EndsWith(".bmp", true, null))
+                            {
+                                img.Save(dlg.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
+                            }
                         }
                     }
                 }

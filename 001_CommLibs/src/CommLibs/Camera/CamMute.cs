@@ -59,11 +59,15 @@ namespace CommLibs.Camera
                     Arguments = "control EVRITRA.CAMMUTE 130"
                 };
                 Process process = Process.Start(info);
-                // Waits for sc.exe to finish before updating the state. Its exit code is not
-                // checked.
+                // Waits for sc.exe to finish, and updates the state only when it reports that the
+                // service took the code.
                 process.WaitForExit();
-                this.CurrentState = 1;
-                flag = true;
+                if (process.ExitCode == 0)
+                {
+                    this.CurrentState = 1;
+                    flag = true;
+                }
+                process.Dispose();
             }
             catch (Exception)
             {
@@ -83,8 +87,12 @@ namespace CommLibs.Camera
                 };
                 Process process = Process.Start(info);
                 process.WaitForExit();
-                this.CurrentState = 0;
-                flag = true;
+                if (process.ExitCode == 0)
+                {
+                    this.CurrentState = 0;
+                    flag = true;
+                }
+                process.Dispose();
             }
             catch
             {
@@ -106,6 +114,7 @@ namespace CommLibs.Camera
                     };
                     Process process = Process.Start(info);
                     process.WaitForExit();
+                    process.Dispose();
                 }
                 catch
                 {
@@ -116,12 +125,17 @@ namespace CommLibs.Camera
         private bool IsService()
         {
             bool flag = false;
-            // Status throws when the service is not installed, and that exception reaches the
-            // caller of UpdateCamMuteStatus.
+            // Status throws when the service is not installed, which counts as not running.
             ServiceController controller = new ServiceController("EVRITRA.CAMMUTE");
-            if (controller.Status == ServiceControllerStatus.Running)
+            try
             {
-                flag = true;
+                if (controller.Status == ServiceControllerStatus.Running)
+                {
+                    flag = true;
+                }
+            }
+            catch (InvalidOperationException)
+            {
             }
             controller.Dispose();
             return flag;

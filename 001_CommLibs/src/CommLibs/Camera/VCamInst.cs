@@ -53,11 +53,12 @@ namespace CommLibs.Camera
                     FileName = "sc.exe",
                     Arguments = arg
                 };
-                // Blocks until sc.exe exits. True means sc.exe ran, not that the service accepted
-                // the code.
+                // Blocks until sc.exe exits. True means sc.exe reported that the service took the
+                // code.
                 Process process = Process.Start(info);
                 process.WaitForExit();
-                flag = true;
+                flag = process.ExitCode == 0;
+                process.Dispose();
             }
             catch (Exception)
             {

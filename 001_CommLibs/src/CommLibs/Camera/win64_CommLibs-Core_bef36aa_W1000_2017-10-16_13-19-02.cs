@@ -76,6 +76,7 @@ namespace CommLibs.Camera
             try
             {
                 Process proc = Process.Start(FilePath);
+                proc?.Dispose();
                 result = true;
             }
             catch (Exception)

@@ -59,6 +59,7 @@ namespace CommLibs.Common
 				// FilePath stays null until IsSupport gets a module path; any exception from
 				// starting yields false.
 				Process process = Process.Start(this.FilePath);
+				process?.Dispose();
 				result = true;
 			}
 			catch (Exception)

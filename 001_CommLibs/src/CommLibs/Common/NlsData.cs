@@ -36,10 +36,10 @@ namespace CommLibs.Common
         {
             get
             {
+                // A failed lookup returns the empty string, not the text of an earlier key.
+                result = string.Empty;
                 if (isIniFile)
                 {
-                    // After a failed lookup the indexer returns the previous successful value,
-                    // because result persists between calls.
                     if (DllInvoke.GetStringFromIniFile(dest, sectionName.ToString(), key, instPath.ToString() + iniFileName))
                     {
                         result = dest.ToString();

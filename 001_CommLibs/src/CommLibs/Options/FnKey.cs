@@ -29,9 +29,10 @@ namespace CommLibs.Options {
 
 			if (IsMachineSupport()) {
 				//Get
-				DllInvoke.GetFnKeyState(ref currentState);
-				CurrentState = currentState;
-				isSucc = true;
+				if (DllInvoke.GetFnKeyState(ref currentState)) {
+					CurrentState = currentState;
+					isSucc = true;
+				}
 				if (DllInvoke.GetHotkeySupport(ref hotKeySupport)) {
 					// Only an explicit 0 from GetHotkeySupport disables support; a failed query
 					// leaves it enabled.

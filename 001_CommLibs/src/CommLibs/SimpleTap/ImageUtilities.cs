@@ -4,6 +4,9 @@ using System.Drawing;
 
 namespace CommLibs.SimpleTap {
 	public static class ImageUtilities {
+		[System.Runtime.InteropServices.DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
+
 		/// <summary>
 		/// Returns false when either image is null or the conversion throws; imgDest keeps its old
 		/// source then.
@@ -12,14 +15,16 @@ namespace CommLibs.SimpleTap {
 			bool isSucc = false;
 			try {
 				if (null != imgSrc && null != imgDest) {
-					// The copy is disposed after the conversion, and destination does not depend
-					// on it.
+					// The copy is disposed and its GDI bitmap deleted after the conversion, and
+					// destination does not depend on either.
 					using (Bitmap tBitmap = new Bitmap(imgSrc)) {
+						IntPtr hBitmap = tBitmap.GetHbitmap();
 						System.Windows.Media.Imaging.BitmapSource destination = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-								tBitmap.GetHbitmap(),
+								hBitmap,
 								IntPtr.Zero,
 								System.Windows.Int32Rect.Empty,
 								System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+						DeleteObject(hBitmap);
 
 						imgDest.Source = destination;
 						isSucc = true;

@@ -63,7 +63,7 @@ namespace CommLibs.Audio.Driver
 
                 // Start does not wait for sc.exe. True means the process launched, not that the
                 // service accepted the code, and CurrentState is set either way.
-                System.Diagnostics.Process.Start(processInfo);
+                System.Diagnostics.Process.Start(processInfo)?.Dispose();
                 CurrentState = 1;
                 bret = true;
             }
@@ -84,7 +84,7 @@ namespace CommLibs.Audio.Driver
                 processInfo.FileName = "sc.exe";
                 processInfo.Arguments = "control EVRITRA.TVTVCAM 159";
 
-                System.Diagnostics.Process.Start(processInfo);
+                System.Diagnostics.Process.Start(processInfo)?.Dispose();
                 CurrentState = 0;
                 bret = true;
             }

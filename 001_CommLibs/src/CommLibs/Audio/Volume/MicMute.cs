@@ -26,7 +26,7 @@ namespace CommLibs.Audio.Volume {
 					// Sends custom control code 129 to the running service through sc.exe; true
 					// means only that the process started.
 					psi.Arguments = "control EVRITRA.MICMUTE 129";//execute process arguments
-					System.Diagnostics.Process.Start(psi);//execute process
+					System.Diagnostics.Process.Start(psi)?.Dispose();//execute process
 					isSucc = true;
 				} catch (Exception) { }
 			}
