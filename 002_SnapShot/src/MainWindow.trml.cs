@@ -122,15 +122,16 @@ namespace SnapShot {
                     string filename = sfd.FileName;
                     // tempにあるファイルをロードしてやる。
                     // 保存名＋がつけばそれに従ってイメージをファイル名を含めて操作する
-                    var image = System.Drawing.Image.FromFile(filenameTemp);
-                    // The format follows the typed extension, compared case-insensitively. For
-                    // example, "a.JPG" is saved as JPEG.
-                    if(filename.EndsWith(".jpg", true, null) || filename.EndsWith(".jpeg", true, null)) {
-                        image.Save(sfd.FileName, ImageFormat.Jpeg);
-                        image.Dispose();
-                    }else if(filename.EndsWith(".bmp", true, null)) {
-                        image.Save(sfd.FileName, ImageFormat.Bmp);
-                        image.Dispose();
+                    // The image is disposed whatever the name or the save gives, so snapshot.bmp is
+                    // not left open.
+                    using(var image = System.Drawing.Image.FromFile(filenameTemp)) {
+                        // The format follows the typed extension, compared case-insensitively. For
+                        // example, "a.JPG" is saved as JPEG.
+                        if(filename.EndsWith(".jpg", true, null) || filename.EndsWith(".jpeg", true, null)) {
+                            image.Save(sfd.FileName, ImageFormat.Jpeg);
+                        }else if(filename.EndsWith(".bmp", true, null)) {
+                            image.Save(sfd.FileName, ImageFormat.Bmp);
+                        }
                     }
                 }
             }
@@ -162,10 +163,12 @@ namespace SnapShot {
             // もしも撮影した画像が表示されていないなら
             if (StillImage.Visibility == Visibility.Hidden) {
                 timer.Enabled = false;
-                timer.Tick -= eh;
                 CommImportLibrary.CommDllClass.CloseInterfaces();
-                CommImportLibrary.CommCameraStaticClass.UnInitCameraPreview();
             }
+            // The handler and the preview memory from Window_Loaded are released whichever view
+            // is shown.
+            timer.Tick -= eh;
+            CommImportLibrary.CommCameraStaticClass.UnInitCameraPreview();
         }
 
         /// <summary>
