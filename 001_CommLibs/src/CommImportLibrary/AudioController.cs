@@ -136,11 +136,10 @@ namespace CommImportLibrary
             try
             {
                 // バッチファイルが存在するディレクトリを取得
-                string path = cmdutil;
                 // The working directory is everything before the last backslash, so
                 // "C:\Tools\FmCommand.exe" gives "C:\Tools". A path with no backslash makes
                 // LastIndexOf return -1, Remove throws, and the catch returns 255.
-                path = cmdutil.Remove(cmdutil.LastIndexOf("\\"));
+                string path = cmdutil.Remove(cmdutil.LastIndexOf("\\"));
 
                 // CMDユーティリティを隠し起動し、結果確認を行う
                 long retcode = 0;
@@ -177,8 +176,7 @@ namespace CommImportLibrary
                 if (1 == bf) args = arg + " 1";
                 else if (0 == bf) args = arg + " 0";
                 long retcode = 0;
-                string path = cmdutil;
-                path = cmdutil.Remove(cmdutil.LastIndexOf("\\"));
+                string path = cmdutil.Remove(cmdutil.LastIndexOf("\\"));
                 // Returns 1 whatever the tool's exit code; a tool that does not start, or an
                 // exception, gives 255.
                 if (!CommDllClass.HideExecute(cmdutil, path, args, ref retcode, true)) return 255;
@@ -209,8 +207,7 @@ namespace CommImportLibrary
                 if (true == status) args = arg + " 1";
                 else if (false == status) args = arg + " 0";
                 long retcode = 0;
-                string path = cmdutil;
-                path = cmdutil.Remove(cmdutil.LastIndexOf("\\"));
+                string path = cmdutil.Remove(cmdutil.LastIndexOf("\\"));
                 if (!CommDllClass.HideExecute(cmdutil, path, args, ref retcode, true)) return 255;
                 return 1;
             }
@@ -246,7 +243,7 @@ namespace CommImportLibrary
         }
 
 
-        #region publice member
+        #region public member
 
         //----------------------------------------------------------
         // 會員名稱：GetFortemediaSupport 

@@ -5,14 +5,14 @@ namespace CommImportLibrary
         int maxWidth;
         int maxHeight;
         int imageWidth;
-        int iamgeHeight;
+        int imageHeight;
 
-        public CommCameraPreviewSizeClass(int maxWidth, int maxHeight, int imageWidth, int iamgeHeight)
+        public CommCameraPreviewSizeClass(int maxWidth, int maxHeight, int imageWidth, int imageHeight)
         {
             this.maxWidth = maxWidth;
             this.maxHeight = maxHeight;
             this.imageWidth = imageWidth;
-            this.iamgeHeight = iamgeHeight;
+            this.imageHeight = imageHeight;
         }
         public int MaxWidth
         {
@@ -34,7 +34,7 @@ namespace CommImportLibrary
         {
             float zoomRate;
             float rateWidth = (float)this.imageWidth / (float)maxWidth;
-            float rateHeight = (float)this.iamgeHeight / (float)maxHeight;
+            float rateHeight = (float)this.imageHeight / (float)maxHeight;
 
             if (rateHeight > 1 || rateWidth > 1)
             {
@@ -53,7 +53,7 @@ namespace CommImportLibrary
             }
 
             this.maxWidth = (int)(this.imageWidth / zoomRate);
-            this.maxHeight = (int)(this.iamgeHeight / zoomRate);
+            this.maxHeight = (int)(this.imageHeight / zoomRate);
 
         }
     }

@@ -86,9 +86,9 @@ namespace CommImportLibrary
         {
             // This is the size to preselect. If no enumerated entry matches it, selectIndex stays
             // -1 and nothing is selected.
-            CommCamaraInitialSizeClass arrangeString = new CommCamaraInitialSizeClass();
-            Int32 IniCamW = arrangeString.Width;
-            Int32 IniCamH = arrangeString.Height;
+            CommCamaraInitialSizeClass initialSize = new CommCamaraInitialSizeClass();
+            Int32 IniCamW = initialSize.Width;
+            Int32 IniCamH = initialSize.Height;
             Int32 selectIndex = -1;
             Int32 camW = 0, camH = 0;
             ArrayList list = new ArrayList();
@@ -120,14 +120,14 @@ namespace CommImportLibrary
         /// <summary>
         /// 当预览摄像头时调用，为摄像头预览创建共享内存
         /// </summary>
-        unsafe public static void InitCameraPreview()
+        public static void InitCameraPreview()
         {
             // Creates an unnamed, pagefile-backed section of CAMERA_DATA_SIZE bytes (8388608). A
             // 1920x1080 Bgr32 frame needs 8294400 bytes and fits. fmh and mvp stay set until
             // UnInitCameraPreview, and SetCameraPreview needs both.
             fmh = CommDllClass.CreateFileMapping(CommDllClass.INVALID_HANDLE_VALUE, IntPtr.Zero, CommDllClass.PAGE_READWRITE, 0, CAMERA_DATA_SIZE, null);
             //映射内存文件
-            mvp = (IntPtr)CommDllClass.MapViewOfFile(fmh, CommDllClass.FILE_MAP_ALL_ACCESS, 0, 0, CAMERA_DATA_SIZE);
+            mvp = CommDllClass.MapViewOfFile(fmh, CommDllClass.FILE_MAP_ALL_ACCESS, 0, 0, CAMERA_DATA_SIZE);
         }
 
         /// <summary>
@@ -191,21 +191,21 @@ namespace CommImportLibrary
             if (comItem == null) return;
             // The buffer is 4 bytes per pixel plus 100 extra bytes. For example, 1280x720 gives
             // 921600 * 4 + 100 = 3686500.
-            Int32 datesize = comItem.Width * comItem.Height * 4 + 100;
-            SaveTempSnapshot(datesize);
+            Int32 datasize = comItem.Width * comItem.Height * 4 + 100;
+            SaveTempSnapshot(datasize);
         }
 
         /// <summary>
         /// 保存摄像头文件为TEMP下的snapshot.bmp文件
         /// </summary>
-        /// <param name="datesize">摄像头文件大小</param>
-        public static void SaveTempSnapshot(Int32 datesize)
+        /// <param name="datasize">摄像头文件大小</param>
+        public static void SaveTempSnapshot(Int32 datasize)
         {
             // The unmanaged buffer is freed on the error path and again right after the copy, so
             // it never outlives this method.
-            IntPtr ip = Marshal.AllocHGlobal(datesize);
+            IntPtr ip = Marshal.AllocHGlobal(datasize);
             //从非托管内存中把数据复制到字节数组中
-            uint err = CommDllClass.GetCurrentBuffer(ip, datesize);
+            uint err = CommDllClass.GetCurrentBuffer(ip, datasize);
             if (err != 0)
             {
                 Marshal.FreeHGlobal(ip);
@@ -214,11 +214,11 @@ namespace CommImportLibrary
 
             // The bytes are copied into managed memory so the stream still holds the data after
             // the native buffer is freed.
-            Byte[] hangByte = new Byte[datesize];
-            Marshal.Copy(ip, hangByte, 0, datesize);
+            Byte[] byteImage = new Byte[datasize];
+            Marshal.Copy(ip, byteImage, 0, datasize);
             Marshal.FreeHGlobal(ip);
             MemoryStream imgStream = new MemoryStream();
-            imgStream.Write(hangByte, 0, datesize);
+            imgStream.Write(byteImage, 0, datasize);
             imgStream.Seek(0, SeekOrigin.Begin);
 
             // Bitmap(Stream) parses the stream as an image file, so the buffer must hold a
@@ -235,26 +235,26 @@ namespace CommImportLibrary
         /// <summary>
         /// 保存摄像头文件到图片的我的图片文件夹下
         /// </summary>
-        /// <param name="datesize">摄像头文件大小</param>
+        /// <param name="datasize">摄像头文件大小</param>
         /// <returns>添加的图片文件的编号</returns>
-        public static string SaveSnapshotMyPicture(Int32 datesize)
+        public static string SaveSnapshotMyPicture(Int32 datasize)
         {
             // Reads the frame the same way as SaveTempSnapshot. A failed read returns an empty
             // string and saves nothing.
-            IntPtr ip = Marshal.AllocHGlobal(datesize);
+            IntPtr ip = Marshal.AllocHGlobal(datasize);
             //从非托管内存中把数据复制到字节数组中
-            uint err = CommDllClass.GetCurrentBuffer(ip, datesize);
+            uint err = CommDllClass.GetCurrentBuffer(ip, datasize);
             if (err != 0)
             {
                 Marshal.FreeHGlobal(ip);
                 return string.Empty;
             }
 
-            Byte[] hangByte = new Byte[datesize];
-            Marshal.Copy(ip, hangByte, 0, datesize);
+            Byte[] byteImage = new Byte[datasize];
+            Marshal.Copy(ip, byteImage, 0, datasize);
             Marshal.FreeHGlobal(ip);
             MemoryStream imgStream = new MemoryStream();
-            imgStream.Write(hangByte, 0, datesize);
+            imgStream.Write(byteImage, 0, datasize);
             imgStream.Seek(0, SeekOrigin.Begin);
 
             System.Drawing.Bitmap bits = new System.Drawing.Bitmap(imgStream);

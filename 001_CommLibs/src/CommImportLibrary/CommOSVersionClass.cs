@@ -23,17 +23,17 @@ namespace CommImportLibrary
         {
             // The returned codes are not major*10+minor for version 6: 6.0 gives 61 and 6.1 gives
             // 62. Any other version, 6.2 and later included, gives 0.
-            int majoria = System .Environment.OSVersion .Version .Major ;
-            int mina = System .Environment .OSVersion.Version .Minor ;
-            if (majoria == 5)
+            int major = System.Environment.OSVersion.Version.Major;
+            int minor = System.Environment.OSVersion.Version.Minor;
+            if (major == 5)
             {
-                if (mina == 1)  return 51;
-                if (mina == 2) return 52;
+                if (minor == 1)  return 51;
+                if (minor == 2) return 52;
             }
-            else if(majoria == 6)
+            else if(major == 6)
             {
-                if (mina == 0) return 61;
-                if (mina == 1) return 62;
+                if (minor == 0) return 61;
+                if (minor == 1) return 62;
             }
            return 0;
         }
