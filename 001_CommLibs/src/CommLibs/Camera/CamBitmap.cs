@@ -76,22 +76,22 @@ namespace CommLibs.Camera
         /// GetCurrentBuffer writes frames into the view at mvp, and CreateBitmapSource reads them
         /// back through fmh. The section is made once and kept when the camera is started again.
         /// </summary>
-        public unsafe bool CreateMemory()
+        public bool CreateMemory()
         {
             if (binit && fmh == IntPtr.Zero)
             {
                 fmh = DllInvoke.CreateFileMapping(DllInvoke.INVALID_HANDLE_VALUE, IntPtr.Zero, DllInvoke.PAGE_READWRITE, 0, CAMERA_DATA_SIZE, null);
-                mvp = new IntPtr(DllInvoke.MapViewOfFile(fmh, DllInvoke.FILE_MAP_ALL_ACCESS, 0, 0, CAMERA_DATA_SIZE).ToPointer());
+                mvp = DllInvoke.MapViewOfFile(fmh, DllInvoke.FILE_MAP_ALL_ACCESS, 0, 0, CAMERA_DATA_SIZE);
                 bmemory = true;
             }
             return bmemory;
         }
 
-        public bool StartCamera(double maxWidth, double maxHeight, uint imageWidth, uint iamgeHeight)
+        public bool StartCamera(double maxWidth, double maxHeight, uint imageWidth, uint imageHeight)
         {
             if (bmemory)
             {
-                if (DllInvoke.RenderWebcam(imageWidth, iamgeHeight) == S_OK)
+                if (DllInvoke.RenderWebcam(imageWidth, imageHeight) == S_OK)
                 {
                     // Up to three attempts with a one-second sleep after each failure, so a window
                     // setup that keeps failing blocks the caller about three seconds before
@@ -102,7 +102,7 @@ namespace CommLibs.Camera
                         {
                             // CalArea runs only on success, so CalculatedWidth and
                             // CalculatedHeight keep their previous values otherwise.
-                            CalArea(maxWidth, maxHeight, imageWidth, iamgeHeight);
+                            CalArea(maxWidth, maxHeight, imageWidth, imageHeight);
                             bstart = true;
                             break;
                         }
@@ -253,13 +253,13 @@ namespace CommLibs.Camera
         /// already be written when it returns false. BrightnessInit and SaturationInit follow the
         /// same rule.
         /// </summary>
-        public bool ContrastInit(ref int clMin, ref int clMax, ref int clDelta, ref int clDefault, ref int constrast)
+        public bool ContrastInit(ref int clMin, ref int clMax, ref int clDelta, ref int clDefault, ref int contrast)
         {
             bool bret = false;
 
             if (DllInvoke.GetContrastRange(ref clMin, ref clMax, ref clDelta, ref clDefault) == S_OK)
             {
-                if (DllInvoke.GetContrastStatus(ref constrast) == S_OK)
+                if (DllInvoke.GetContrastStatus(ref contrast) == S_OK)
                 {
                     bret = true;
                 }
@@ -302,13 +302,13 @@ namespace CommLibs.Camera
         /// Fits the image inside maxWidth × maxHeight while keeping its ratio, and never enlarges
         /// it.
         /// </summary>
-        public void CalArea(double maxWidth, double maxHeight, double imageWidth, double iamgeHeight)
+        public void CalArea(double maxWidth, double maxHeight, double imageWidth, double imageHeight)
         {
             double area;
 
             //Image Ratio가 설정 Size보다 모두 크거나, 큰 쪽으로 Ratio를 맞추기 위함으로 value는 1보다 크거나 같음
             double widthValue = imageWidth / maxWidth;
-            double heightValue = iamgeHeight / maxHeight;
+            double heightValue = imageHeight / maxHeight;
 
             if (heightValue > 1 || widthValue > 1)
             {//가장 큰 값으로 비율을 결정함
@@ -329,7 +329,7 @@ namespace CommLibs.Camera
             // Example: 1280×720 into 640×480 gives ratios 2 and 1.5, so both sides are divided by
             // 2 to give 640×360. 640×480 into 800×600 stays 640×480.
             CalculatedWidth = imageWidth / area;
-            CalculatedHeight = iamgeHeight / area;
+            CalculatedHeight = imageHeight / area;
         }
         public void SaveTempSnapshot(int datasize)
         {
@@ -345,22 +345,22 @@ namespace CommLibs.Camera
         }
 
         /// <summary>
-        /// The datesiza bytes must hold a complete encoded image that Bitmap can decode. If
+        /// The datasize bytes must hold a complete encoded image that Bitmap can decode. If
         /// GetCurrentBuffer returns nonzero, there is no image and null is returned, so the callers
         /// save nothing.
         /// </summary>
-        private Bitmap CreateBitmap(int datesiza)
+        private Bitmap CreateBitmap(int datasize)
         {
             MemoryStream memStream = new MemoryStream();
-            IntPtr unmanagedPointer = Marshal.AllocHGlobal(datesiza);
+            IntPtr unmanagedPointer = Marshal.AllocHGlobal(datasize);
 
-            if (DllInvoke.GetCurrentBuffer(unmanagedPointer, datesiza) == 0)
+            if (DllInvoke.GetCurrentBuffer(unmanagedPointer, datasize) == 0)
             {
-                byte[] byteImage = new byte[datesiza];
-                Marshal.Copy(unmanagedPointer, byteImage, 0, datesiza);
+                byte[] byteImage = new byte[datasize];
+                Marshal.Copy(unmanagedPointer, byteImage, 0, datasize);
                 Marshal.FreeHGlobal(unmanagedPointer);
 
-                memStream.Write(byteImage, 0, datesiza);
+                memStream.Write(byteImage, 0, datasize);
                 memStream.Seek(0, SeekOrigin.Begin);
             }
             else
@@ -444,7 +444,7 @@ namespace CommLibs.Camera
                 }
                 finally
                 {
-                    if (dlg != null) ((IDisposable)dlg).Dispose();
+                    if (dlg != null) dlg.Dispose();
                 }
             }
         }

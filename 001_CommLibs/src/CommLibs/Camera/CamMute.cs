@@ -13,7 +13,7 @@ namespace CommLibs.Camera
     {
         private const uint ON = 1;
         private const uint OFF = 0;
-        private uint currenState;
+        private uint currentState;
         public uint CurrentState { get; private set; }
 
         /// <summary>
@@ -23,9 +23,9 @@ namespace CommLibs.Camera
         public bool IsSupport()
         {
             bool flag = false;
-            if (DllInvoke.IsCamMuteSupport() && DllInvoke.GetCamMuteState(ref this.currenState))
+            if (DllInvoke.IsCamMuteSupport() && DllInvoke.GetCamMuteState(ref this.currentState))
             {
-                this.CurrentState = this.currenState;
+                this.CurrentState = this.currentState;
                 flag = true;
             }
             return flag;
@@ -36,11 +36,11 @@ namespace CommLibs.Camera
             bool flag = false;
             if (this.IsSupport())
             {
-                if (this.CurrentState == 0)
+                if (this.CurrentState == OFF)
                 {
                     flag = this.On();
                 }
-                else if (this.CurrentState == 1)
+                else if (this.CurrentState == ON)
                 {
                     flag = this.Off();
                 }
@@ -64,7 +64,7 @@ namespace CommLibs.Camera
                 process.WaitForExit();
                 if (process.ExitCode == 0)
                 {
-                    this.CurrentState = 1;
+                    this.CurrentState = ON;
                     flag = true;
                 }
                 process.Dispose();
@@ -89,7 +89,7 @@ namespace CommLibs.Camera
                 process.WaitForExit();
                 if (process.ExitCode == 0)
                 {
-                    this.CurrentState = 0;
+                    this.CurrentState = OFF;
                     flag = true;
                 }
                 process.Dispose();

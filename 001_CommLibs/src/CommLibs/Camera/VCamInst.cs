@@ -10,27 +10,27 @@ namespace CommLibs.Camera
     {
         public bool Install()
         {
-            return this.ScExcecute("control EVRITRA.TVTVCAM 150");
+            return this.ScExecute("control EVRITRA.TVTVCAM 150");
         }
 
         public bool UnInstall()
         {
-            return this.ScExcecute("control EVRITRA.TVTVCAM 151");
+            return this.ScExecute("control EVRITRA.TVTVCAM 151");
         }
 
         public bool RestartInstall()
         {
-            return this.ScExcecute("control EVRITRA.TVTVCAM 152");
+            return this.ScExecute("control EVRITRA.TVTVCAM 152");
         }
 
         public bool LaterRestartUnInstall()
         {
-            return this.ScExcecute("control EVRITRA.TVTVCAM 153");
+            return this.ScExecute("control EVRITRA.TVTVCAM 153");
         }
 
         public bool RestartClear()
         {
-            return this.ScExcecute("control EVRITRA.TVTVCAM 154");
+            return this.ScExecute("control EVRITRA.TVTVCAM 154");
         }
 
         public bool SetInstalledReg(int value)
@@ -38,12 +38,12 @@ namespace CommLibs.Camera
             // A value of 1 sends 156. Any other value sends 157.
             if (1 == value)
             {
-                return this.ScExcecute("control EVRITRA.TVTVCAM 156");
+                return this.ScExecute("control EVRITRA.TVTVCAM 156");
             }
-            return this.ScExcecute("control EVRITRA.TVTVCAM 157");
+            return this.ScExecute("control EVRITRA.TVTVCAM 157");
         }
 
-        private bool ScExcecute(string arg)
+        private bool ScExecute(string arg)
         {
             bool flag = false;
             try
