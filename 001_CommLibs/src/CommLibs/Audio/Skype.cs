@@ -18,11 +18,11 @@ namespace CommLibs.Audio
         {
             bool flag = false;
             string programFiles = this.GetProgramFiles();
-            if (File.Exists(programFiles + "\\Skype\\Phone\\skype.exe"))
+            if (File.Exists(programFiles + SKYPE_EXE_PATH))
             {
                 flag = true;
             }
-            else if (File.Exists("C:\\SWTOOLS\\skype\\Skype_Setup.exe"))
+            else if (File.Exists(SKYPE_SETUP_EXE_PATH))
             {
                 flag = true;
             }
@@ -41,9 +41,9 @@ namespace CommLibs.Audio
                     // directly.
                     if (DllInvoke.GetModulePath(argValue))
                     {
-                        string str2 = argValue.ToString() + @"\TPFNF6.exe";
+                        string fnKeyToolPath = argValue.ToString() + @"\TPFNF6.exe";
                         ProcessStartInfo info = new ProcessStartInfo {
-                            FileName = str2,
+                            FileName = fnKeyToolPath,
                             Arguments = " /SKYPE"
                         };
                         Process.Start(info);
@@ -59,14 +59,9 @@ namespace CommLibs.Audio
 
         private string GetProgramFiles()
         {
-            bool flag = false;
             // A 64-bit process, or a 32-bit process under WOW64 (PROCESSOR_ARCHITEW6432 is set),
             // looks under ProgramFiles(x86).
-            if ((8 == ((ulong) IntPtr.Size)) || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PROCESSOR_ARCHITEW6432")))
-            {
-                flag = true;
-            }
-            if (flag)
+            if ((8 == IntPtr.Size) || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PROCESSOR_ARCHITEW6432")))
             {
                 return Environment.GetEnvironmentVariable("ProgramFiles(x86)");
             }

@@ -50,7 +50,7 @@ namespace CommLibs.Audio
         }
 
         [DllImport("winmm.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "mciSendString")]
-        private extern static int mciSendString(string s, StringBuilder t, int i, int j);
+        private extern static int mciSendString(string command, StringBuilder returnString, int returnLength, int callback);
 
         private string file;
     }

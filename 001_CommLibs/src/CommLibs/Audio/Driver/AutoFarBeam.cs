@@ -44,9 +44,9 @@ namespace CommLibs.Audio.Driver
         {
             bool flag = false;
             // CurrentState changes only when the native set succeeds.
-            if (DllInvoke.SetAutoBeamFormingState(1))
+            if (DllInvoke.SetAutoBeamFormingState(ON))
             {
-                this.CurrentState = 1;
+                this.CurrentState = ON;
                 flag = true;
             }
             return flag;
@@ -55,9 +55,9 @@ namespace CommLibs.Audio.Driver
         public bool Off()
         {
             bool flag = false;
-            if (DllInvoke.SetAutoBeamFormingState(0))
+            if (DllInvoke.SetAutoBeamFormingState(OFF))
             {
-                this.CurrentState = 0;
+                this.CurrentState = OFF;
                 flag = true;
             }
             return flag;

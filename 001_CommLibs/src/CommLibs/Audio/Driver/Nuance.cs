@@ -37,11 +37,11 @@ namespace CommLibs.Audio.Driver
             if (IsSupport())
             {
                 // Any state other than 0 or 1 leaves it unchanged and returns false.
-                if (CurrentState == 0)
+                if (CurrentState == OFF)
                 {
                     bret = On();
                 }
-                else if (CurrentState == 1)
+                else if (CurrentState == ON)
                 {
                     bret = Off();
                 }
@@ -64,7 +64,7 @@ namespace CommLibs.Audio.Driver
                 // Start does not wait for sc.exe. True means the process launched, not that the
                 // service accepted the code, and CurrentState is set either way.
                 System.Diagnostics.Process.Start(processInfo)?.Dispose();
-                CurrentState = 1;
+                CurrentState = ON;
                 bret = true;
             }
             catch (Exception)
@@ -85,7 +85,7 @@ namespace CommLibs.Audio.Driver
                 processInfo.Arguments = "control EVRITRA.TVTVCAM 159";
 
                 System.Diagnostics.Process.Start(processInfo)?.Dispose();
-                CurrentState = 0;
+                CurrentState = OFF;
                 bret = true;
             }
             catch (Exception)

@@ -39,11 +39,11 @@ namespace CommLibs.Audio.Driver
             bool flag = false;
             if (this.IsSupport())
             {
-                if (this.CurrentState == 0)
+                if (this.CurrentState == OFF)
                 {
                     flag = this.On();
                 }
-                else if (this.CurrentState == 1)
+                else if (this.CurrentState == ON)
                 {
                     flag = this.Off();
                 }
@@ -64,7 +64,7 @@ namespace CommLibs.Audio.Driver
                 // The process is not awaited, so CurrentState changes as soon as sc.exe starts,
                 // whether or not the service has acted yet.
                 Process.Start(info);
-                this.CurrentState = 1;
+                this.CurrentState = ON;
                 flag = true;
             }
             catch (Exception)
@@ -84,7 +84,7 @@ namespace CommLibs.Audio.Driver
                     Arguments = "control EVRITRA.TPKNRSVC 161"
                 };
                 Process.Start(info);
-                this.CurrentState = 0;
+                this.CurrentState = OFF;
                 flag = true;
                 // After leaving the mode, restore the speaker and headphone equalizer states saved
                 // in the registry. When none is saved, write 0 there instead. A failed restore

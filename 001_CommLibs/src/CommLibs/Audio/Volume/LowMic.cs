@@ -12,7 +12,7 @@ namespace CommLibs.Audio.Volume
     public sealed class LowMic : IOnOff, ISupport
     {
         private bool bLowMicWork = false;
-        private uint rowMic = 0;
+        private uint lowMicWork = 0;
         private uint preLowMicWork = 0;
         private uint currentState = 0xff;
         private const uint ON = 1;
@@ -37,11 +37,11 @@ namespace CommLibs.Audio.Volume
             bool flag = false;
             if (this.IsSupport())
             {
-                if (this.CurrentState == 0)
+                if (this.CurrentState == OFF)
                 {
                     flag = this.On();
                 }
-                else if (this.CurrentState == 1)
+                else if (this.CurrentState == ON)
                 {
                     flag = this.Off();
                 }
@@ -63,7 +63,7 @@ namespace CommLibs.Audio.Volume
                 Process.Start(info);
                 info.Arguments = "control EVRITRA.TPKNRSVC 134";
                 Process.Start(info);
-                this.CurrentState = 1;
+                this.CurrentState = ON;
                 flag = true;
             }
             catch (Exception)
@@ -83,7 +83,7 @@ namespace CommLibs.Audio.Volume
                     Arguments = "control EVRITRA.TPKNRSVC 130"
                 };
                 Process.Start(info);
-                this.CurrentState = 0;
+                this.CurrentState = OFF;
                 flag = true;
             }
             catch (Exception)
@@ -98,18 +98,18 @@ namespace CommLibs.Audio.Volume
         /// </summary>
         public void LowMicWork(Action<object, RoutedPropertyChangedEventArgs<double>> micSlider_ValueChanged, Action getCurrentVolume)
         {
-            this.bLowMicWork = DllInvoke.GetLowMicWorkState(ref this.rowMic);
+            this.bLowMicWork = DllInvoke.GetLowMicWorkState(ref this.lowMicWork);
             // When the reading goes from 1 to 0, replay the slider handler with null event args.
-            if (this.bLowMicWork && (this.preLowMicWork == 1) && (this.rowMic == 0))
+            if (this.bLowMicWork && (this.preLowMicWork == 1) && (this.lowMicWork == 0))
             {
                 micSlider_ValueChanged(this, null);
             }
             // Volume is refreshed unless the read succeeded and reported 1.
-            if (!this.bLowMicWork || (this.rowMic != 1))
+            if (!this.bLowMicWork || (this.lowMicWork != 1))
             {
                 getCurrentVolume();
             }
-            this.preLowMicWork = this.rowMic;
+            this.preLowMicWork = this.lowMicWork;
         }
     }
 }

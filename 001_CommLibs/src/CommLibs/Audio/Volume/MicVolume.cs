@@ -16,7 +16,7 @@ namespace CommLibs.Audio.Volume
             {
                 // A native result of 0 means success. Any other result, or any exception, gives
                 // false.
-                if (DllInvoke.GetDefaultAudioRecordingDeviceVolume(ref vol) == 0)
+                if (DllInvoke.GetDefaultAudioRecordingDeviceVolume(ref vol) == S_OK)
                 {
                     return true;
                 }
@@ -31,7 +31,7 @@ namespace CommLibs.Audio.Volume
         {
             try
             {
-                if (DllInvoke.SetDefaultAudioRecordingDeviceVolume(ref vol) == 0)
+                if (DllInvoke.SetDefaultAudioRecordingDeviceVolume(ref vol) == S_OK)
                 {
                     return true;
                 }

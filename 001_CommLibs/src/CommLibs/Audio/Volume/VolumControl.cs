@@ -14,13 +14,13 @@ namespace CommLibs.Audio.Volume {
 		public bool GetCurrentVolume() {
 			bool isSucc = false;
 			try {
-				float f1 = 0;
-				if (iVol.GetCurrentVolume(ref f1)) {
+				float volume = 0;
+				if (iVol.GetCurrentVolume(ref volume)) {
 					isSucc = true;
 				}
 				// The device reports volume as a fraction from 0 to 1, so 0.35 is stored as 35;
 				// this runs even when the read fails, leaving 0.
-				CurrentVolume = f1 * 100;
+				CurrentVolume = volume * 100;
 			} catch (Exception) {}
 
 			return isSucc;
@@ -31,13 +31,13 @@ namespace CommLibs.Audio.Volume {
 			// Input is clamped to 0..100 before scaling, so 150 is sent as 1.0 and -5 as 0.
 			if (value < 0) value = 0;
 			if (value > 100) value = 100;
-			float f1 = value / 100;
-			if (iVol.SetVolume(f1)) {
+			float volume = value / 100;
+			if (iVol.SetVolume(volume)) {
 				isSucc = true;
 			}
-			// The clamped value is stored even when the driver call fails, so CurrentState can
+			// The clamped value is stored even when the driver call fails, so CurrentVolume can
 			// differ from the device.
-			CurrentVolume = f1 * 100;
+			CurrentVolume = volume * 100;
 
 			return isSucc;
 		}
