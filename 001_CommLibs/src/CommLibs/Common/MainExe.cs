@@ -31,25 +31,17 @@ namespace CommLibs.Common
 		{
 			bool result = false;
 			StringBuilder modulePath = new StringBuilder(1024);
-			bool flag = !DllInvoke.GetModulePath(modulePath);
-			bool result2;
-			if (flag)
-			{
-				result2 = result;
-			}
-			else
+			if (DllInvoke.GetModulePath(modulePath))
 			{
 				// FilePath is kept even when the file is missing, so Launch can still try this
 				// path.
-				this.FilePath = modulePath.ToString() + "\\CommMain.exe";
-				flag = !File.Exists(this.FilePath);
-				if (!flag)
+				this.FilePath = modulePath.ToString() + COMM_MAIN_EXE;
+				if (File.Exists(this.FilePath))
 				{
 					result = true;
 				}
-				result2 = result;
 			}
-			return result2;
+			return result;
 		}
 		public bool Launch()
 		{

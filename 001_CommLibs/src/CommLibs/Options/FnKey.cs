@@ -120,8 +120,8 @@ namespace CommLibs.Options {
 				} else {
 					// Both spacings of the default key label are replaced with the key the DLL
 					// reports.
-					strFnText = strFnText.ToString().Replace("Fn+F6", strRetVal.ToString());
-					strFnText = strFnText.ToString().Replace("Fn + F6", strRetVal.ToString());
+					strFnText = strFnText.Replace("Fn+F6", strRetVal.ToString());
+					strFnText = strFnText.Replace("Fn + F6", strRetVal.ToString());
 				}
 			}
 			return strFnText;
