@@ -24,38 +24,38 @@ namespace SnapShot {
         /// 33 ms per tick, about 30 preview frames per second.
         /// </summary>
         const int CAMERA_FRAME = 33;
-        System.EventHandler eh;
+        System.EventHandler tickHandler;
         private System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 
         public MainWindow() {
             InitializeComponent();
             // The delegate is kept in a field so the same instance can be detached in
             // Window_Closed.
-            eh = new System.EventHandler(TickEventHander);
+            tickHandler = new System.EventHandler(TickEventHandler);
             ShowInTaskbar = false;
         }
 
         /// <summary>
-        /// visibility1 drives the still-image controls and visibility2 the live-camera controls.
-        /// Callers pass opposite values to switch modes.
+        /// stillVisibility drives the still-image controls and cameraVisibility the live-camera
+        /// controls. Callers pass opposite values to switch modes.
         /// </summary>
-        private void ControlVisibility(Visibility visibility1, Visibility visibility2) {
+        private void ControlVisibility(Visibility stillVisibility, Visibility cameraVisibility) {
             // 撮影した静止画像に関するコントロールの可視属性
-            StillText.Visibility = visibility1;
-            StillImage.Visibility = visibility1;
+            StillText.Visibility = stillVisibility;
+            StillImage.Visibility = stillVisibility;
             // ボタン
-            StillRetakeButton.Visibility = visibility1;
-            StillSaveButton.Visibility = visibility1;
+            StillRetakeButton.Visibility = stillVisibility;
+            StillSaveButton.Visibility = stillVisibility;
 
             // ライブ画像に関する表示の可視属性
-            CameraText.Visibility = visibility2;
+            CameraText.Visibility = cameraVisibility;
             // ライブ画像への撮影コントロールに関する可視属性
-            CameraTakeSnapButton.Visibility = visibility2;
-            CameraTakeSnapGrid.Visibility = visibility2;
+            CameraTakeSnapButton.Visibility = cameraVisibility;
+            CameraTakeSnapGrid.Visibility = cameraVisibility;
 
-            CameraImage.Visibility = visibility2;
+            CameraImage.Visibility = cameraVisibility;
             // エラーのコントロールを表示して
-            CameraUsingAnotherCameraText.Visibility = visibility2;
+            CameraUsingAnotherCameraText.Visibility = cameraVisibility;
         }
 
         /// <summary>
@@ -105,8 +105,8 @@ namespace SnapShot {
         /// </summary>
         private void StillSaveButton_Click(object sender, RoutedEventArgs e) {
             // TEMP環境変数を取得
-            string tempath = GetEnvironmentVariable("TEMP", EnvironmentVariableTarget.User);
-            string filenameTemp = tempath + "\\snapshot.bmp";
+            string tempPath = GetEnvironmentVariable("TEMP", EnvironmentVariableTarget.User);
+            string filenameTemp = tempPath + "\\snapshot.bmp";
             if (!File.Exists(filenameTemp)) {
                 //アプリケーション実行中に、誰か（プロセス）がファイルを破壊した場合。
                 StillSaveButton.IsEnabled = false;
@@ -147,7 +147,7 @@ namespace SnapShot {
             // The Tick handler is attached here, but the timer is only enabled once a size has
             // been chosen.
             timer.Interval = CAMERA_FRAME;
-            timer.Tick += eh;
+            timer.Tick += tickHandler;
         }
 
         /// <summary>
@@ -155,8 +155,8 @@ namespace SnapShot {
         /// 書くのと同時にAPIをクローズしてあげないとdebuggerが出て先に進まない
         /// </summary>
         private void Window_Closed(object sender, EventArgs e) {
-            string tempath = GetEnvironmentVariable("TEMP", EnvironmentVariableTarget.User);
-            string filenameTemp = tempath + "\\snapshot.bmp";
+            string tempPath = GetEnvironmentVariable("TEMP", EnvironmentVariableTarget.User);
+            string filenameTemp = tempPath + "\\snapshot.bmp";
             // Deleted on every close, so the next launch through Main exits unless the file has
             // been created again.
             File.Delete(filenameTemp);
@@ -167,7 +167,7 @@ namespace SnapShot {
             }
             // The handler and the preview memory from Window_Loaded are released whichever view
             // is shown.
-            timer.Tick -= eh;
+            timer.Tick -= tickHandler;
             CommImportLibrary.CommCameraStaticClass.UnInitCameraPreview();
         }
 
@@ -192,7 +192,7 @@ namespace SnapShot {
         /// <summary>
         /// ティックイベントハンドラを取得した時に呼ばれるエベントハンドラ-
         /// </summary>
-        private void TickEventHander(System.Object obj, EventArgs arg) {
+        private void TickEventHandler(System.Object obj, EventArgs arg) {
             // Disabling and re-enabling restarts the interval, so the 33 ms count begins after
             // each frame is drawn.
             timer.Enabled = false;
@@ -249,9 +249,9 @@ namespace SnapShot {
 
                 // サイズを変更して、previewを再度流す
 
-                CommComboBoxItemClass ccisc = (CommComboBoxItemClass)this.SnapShotSizeComb.SelectedItem;
+                CommComboBoxItemClass comItem = (CommComboBoxItemClass)this.SnapShotSizeComb.SelectedItem;
                 //RenderWebcamを実行時に失敗していたらifの中
-                if (CommDllClass.RenderWebcam((uint)ccisc.Width, (uint)ccisc.Height) != S_OK) {
+                if (CommDllClass.RenderWebcam((uint)comItem.Width, (uint)comItem.Height) != S_OK) {
                     // A RenderWebcam failure is shown as the camera being in use elsewhere, and
                     // shooting is blocked.
                     this.CameraImage.Visibility = System.Windows.Visibility.Hidden;
@@ -266,7 +266,7 @@ namespace SnapShot {
                     this.CameraTakeSnapButton.Opacity = 1;
                 }
                 //SetupVideoWindow関数を実行時に失敗していたらifの内部
-                if (CommDllClass.SetupVideoWindow((uint)0, (uint)0, (uint)0, (uint)0) != S_OK) {
+                if (CommDllClass.SetupVideoWindow(0, 0, 0, 0) != S_OK) {
                     this.CameraImage.Visibility = System.Windows.Visibility.Hidden;
                     this.CameraUsingAnotherCameraText.Visibility = System.Windows.Visibility.Visible;
                     this.CameraTakeSnapButton.IsEnabled = false;
@@ -283,7 +283,7 @@ namespace SnapShot {
                 timer.Enabled = true;
 
                 //この時点でコントロールの大きさを測りましょう
-                CommCameraPreviewSizeClass ccpsc = new CommCameraPreviewSizeClass(CAMERA_MAX_WIDTH, CAMERA_MAX_HEIGHT, (int)ccisc.Width, (int)ccisc.Height);
+                CommCameraPreviewSizeClass ccpsc = new CommCameraPreviewSizeClass(CAMERA_MAX_WIDTH, CAMERA_MAX_HEIGHT, comItem.Width, comItem.Height);
                 ccpsc.SetDate();
                 CameraImage.Height = ccpsc.MaxHeight;
                 CameraImage.Width = ccpsc.MaxWidth;

@@ -25,10 +25,10 @@ namespace SnapShot
         public static void Main()
         {
             
-            string tempath = GetEnvironmentVariable("TEMP", EnvironmentVariableTarget.User);
+            string tempPath = GetEnvironmentVariable("TEMP", EnvironmentVariableTarget.User);
             // The tool only starts when snapshot.bmp already exists in the user's TEMP folder.
             // Otherwise Main returns without showing any window.
-            if (File.Exists(tempath + "\\snapshot.bmp"))
+            if (File.Exists(tempPath + "\\snapshot.bmp"))
             {
                 WPFAppStart();
             }
