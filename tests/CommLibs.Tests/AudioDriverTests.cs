@@ -6,7 +6,7 @@ using Xunit;
 
 namespace CommLibs.Tests
 {
-    // L3, L4: the microphone features and the microphone mute over the CommFunc stand-in and sc.exe.
+    // The microphone features and the microphone mute over the CommFunc stand-in and sc.exe.
     public class AudioDriverTests
     {
         [Fact]

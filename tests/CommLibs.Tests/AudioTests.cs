@@ -5,7 +5,7 @@ using Xunit;
 
 namespace CommLibs.Tests
 {
-    // I3, I6, I7, L4: the camera size from HKCU, the audio tools named in HKLM, and the volumes,
+    // The camera size from HKCU, the audio tools named in HKLM, and the volumes,
     // over the AudioDll and camdll stand-ins.
     public class AudioTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace CommLibs.Tests
 {
-    // L6: CamBitmap over the camdll and kernel32 stand-ins.
+    // CamBitmap over the camdll and kernel32 stand-ins.
     public class CamBitmapTests
     {
         private const string Camera = "CameraResolutions=1280x720,320x240,640x480";

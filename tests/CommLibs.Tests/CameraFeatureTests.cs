@@ -3,7 +3,7 @@ using Xunit;
 
 namespace CommLibs.Tests
 {
-    // L6, L7: the stored camera size, camera mute, auto mute, camera modes and virtual camera installs.
+    // The stored camera size, camera mute, auto mute, camera modes and virtual camera installs.
     public class CameraFeatureTests
     {
         [Theory]

@@ -13,8 +13,8 @@ using Xunit;
 
 namespace CommLibs.Tests
 {
-    // I9, L9, L10 and the rest that runs here: sounds over the winmm stand-in, DotNetError.ini
-    // over the kernel32 stand-in, and what needs no stand-in.
+    // Sounds over the winmm stand-in, DotNetError.ini over the kernel32 stand-in, and what needs
+    // no stand-in.
     public class CommonTests
     {
         // A WAV file of 8-bit mono sound, 8000 bytes a second.

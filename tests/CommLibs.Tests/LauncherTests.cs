@@ -7,7 +7,7 @@ using Xunit;
 
 namespace CommLibs.Tests
 {
-    // L5: the launchers start the program at the path that the CommFunc stand-in names.
+    // The launchers start the program at the path that the CommFunc stand-in names.
     public class LauncherTests
     {
         private const string Marker = "echo \"started $*\" > started.log";

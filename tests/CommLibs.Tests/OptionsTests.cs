@@ -6,7 +6,7 @@ using Xunit;
 
 namespace CommLibs.Tests
 {
-    // L1, L2, L8: machine type, Fn key, tray icon, pop-ups and localized text over the CommFunc stand-in.
+    // Machine type, Fn key, tray icon, pop-ups and localized text over the CommFunc stand-in.
     public class OptionsTests
     {
         [Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace CommLibs.Tests
 {
-    // I5 / S2: the fit rule that SnapShot's still and preview sizes rest on, and the size text.
+    // The fit rule that SnapShot's still and preview sizes rest on, and the size text.
     public class PreviewSizeTests
     {
         [Theory]

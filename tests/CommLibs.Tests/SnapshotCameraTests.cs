@@ -6,7 +6,7 @@ using Xunit;
 
 namespace CommLibs.Tests
 {
-    // I1, I2, I4: CommCameraStaticClass over the camdll and kernel32 stand-ins.
+    // CommCameraStaticClass over the camdll and kernel32 stand-ins.
     public class SnapshotCameraTests
     {
         private const string Camera = "CameraResolutions=320x240,640x480,1280x720";
