@@ -152,17 +152,17 @@ namespace CommImportLibrary
             InteropBitmap src = null;
             try
             {
-                // percDataSz passes in the section size, so the native call knows how many bytes
+                // dataSize passes in the section size, so the native call knows how many bytes
                 // it may write at mvp.
-                Int32 m_camW = 0, m_camH = 0, percDataSz = CAMERA_DATA_SIZE;
-                uint err = CommDllClass.GetRawCurrentBuffer(mvp, ref percDataSz, ref m_camW, ref m_camH);
+                Int32 camW = 0, camH = 0, dataSize = CAMERA_DATA_SIZE;
+                uint err = CommDllClass.GetRawCurrentBuffer(mvp, ref dataSize, ref camW, ref camH);
                 // A nonzero result returns early and leaves the previous image on screen.
                 if (err != 0) return;
                 // The stride is width times 4 bytes for Bgr32, so a 640-wide frame gives 2560. The
                 // bitmap reads from offset 0 of the section fmh names, which is the same memory
                 // mvp maps.
-                src = Imaging.CreateBitmapSourceFromMemorySection(fmh, m_camW, m_camH,
-                PixelFormats.Bgr32, m_camW * PixelFormats.Bgr32.BitsPerPixel / 8, 0) as InteropBitmap;
+                src = Imaging.CreateBitmapSourceFromMemorySection(fmh, camW, camH,
+                PixelFormats.Bgr32, camW * PixelFormats.Bgr32.BitsPerPixel / 8, 0) as InteropBitmap;
                 // Any exception while reading or wrapping a frame is swallowed, so one bad frame
                 // does not stop later calls.
                 CameraImage.Source = src;

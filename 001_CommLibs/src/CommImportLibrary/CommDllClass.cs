@@ -50,7 +50,7 @@ namespace CommImportLibrary
 
         //アプリケーション全体をレンダリングするモードを使わない
         [DllImport("camdll.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
-        public static extern UInt32 Initialize(IntPtr a);
+        public static extern UInt32 Initialize(IntPtr hWnd);
 
         //カメラプロパティページを起動する
         [DllImport("camdll.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]

@@ -19,7 +19,7 @@ namespace CommLibs.Common
         /// the stack is left unbalanced after the call.
         /// </summary>
         [DllImport("camdll.dll", CallingConvention = CallingConvention.Cdecl)]
-        public static extern uint Initialize(IntPtr a);
+        public static extern uint Initialize(IntPtr hWnd);
         [DllImport("camdll.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern uint LaunchSettings();
 
